@@ -1,4 +1,4 @@
-using KissNetData.Enums;
+using static KissNetData.Enums;
 using System;
 
 namespace KissNetData.Answer

@@ -100,7 +100,7 @@ namespace KissNetData.Command
 
         public override void PrepareJson()
         {
-            JsonData.Header.Add(JSON_PREFIX_SUBTYPE, "Color_Dimmer_Set");
+            JsonData.Header.Add(JSON_PREFIX_SUBTYPE, "colorDimmerSet");
             // JSON always includes hue, saturation and value, so unset ones appear as -1, whereas
             // the telegram leaves them out.
             JsonData.Payload.Add("value", Math.Round(V, 3));

@@ -52,7 +52,7 @@ namespace KissNetData.Event
 
         public override void PrepareJson()
         {
-            JsonData.Header.Add(JSON_PREFIX_SUBTYPE, "relaisChange");
+            JsonData.Header.Add(JSON_PREFIX_SUBTYPE, "relayChange");
             JsonData.Payload.Add("state", State);
             base.PrepareJson();
         }
