@@ -40,7 +40,7 @@ namespace InterfacesAndClasses2.Connection.Serial
         {
             get { return SerialPort.PortName; }
             // Accepts "3" or "com3"; a bare number gets the "COM" prefix. The prefix check is
-            // case-insensitive here but case-sensitive in the constructor.
+            // case-insensitive, here and in the constructor.
             set { SerialPort.PortName = value.ToUpper().StartsWith("COM") ? value : "COM" + value; }
         }
 
@@ -92,8 +92,7 @@ namespace InterfacesAndClasses2.Connection.Serial
             _comPort = comPort;
             _serialPort = new SerialPort();
             _serialPort.ErrorReceived += SerialPort_ErrorReceived;
-            // A value such as "com3" fails the case-sensitive check and becomes "COMcom3".
-            SerialPort.PortName = ComPort.StartsWith("COM") ? ComPort : "COM" + ComPort;
+            SerialPort.PortName = ComPort.ToUpper().StartsWith("COM") ? ComPort : "COM" + ComPort;
             SerialPort.BaudRate = baudRate;
             SerialPort.StopBits = stopBits;
             SerialPort.Parity = parity;

@@ -1,0 +1,95 @@
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace NetFwTypeLib
+{
+    /// <summary>
+    /// Type-embedded declaration of the Windows Firewall rule direction. Values fix the meaning:
+    /// in 1, out 2.
+    /// </summary>
+    [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_RULE_DIRECTION_")]
+    public enum NET_FW_RULE_DIRECTION_
+    {
+        NET_FW_RULE_DIR_IN = 1,
+        NET_FW_RULE_DIR_OUT = 2,
+        NET_FW_RULE_DIR_MAX = 3
+    }
+
+    /// <summary>
+    /// Type-embedded declaration of the Windows Firewall rule action. Member order fixes the
+    /// values: block 0, allow 1.
+    /// </summary>
+    [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_ACTION_")]
+    public enum NET_FW_ACTION_
+    {
+        NET_FW_ACTION_BLOCK,
+        NET_FW_ACTION_ALLOW,
+        NET_FW_ACTION_MAX
+    }
+
+    /// <summary>
+    /// Type-embedded COM interface of one firewall rule. Only the members that the INetFwRule2
+    /// copies redeclare are declared; they cover a rule that blocks DNS (protocol 6 or 17, remote
+    /// port 53, out).
+    /// Each property keeps the DispId of the firewall API member; as only some members are
+    /// declared, calls go through IDispatch by DispId and not by vtable position.
+    /// </summary>
+    [ComImport]
+    [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [Guid("AF230D27-BABA-4E42-ACED-F524F22CFCE2")]
+    public interface INetFwRule
+    {
+        [DispId(1)]
+        string Name { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(2)]
+        string Description { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(2)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(2)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(3)]
+        string ApplicationName { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(3)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(3)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        /// <summary>
+        /// Protocol number: TCP 6, UDP 17.
+        /// </summary>
+        [DispId(5)]
+        int Protocol { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(5)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(5)] [param: In] set; }
+        [DispId(6)]
+        string LocalPorts { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(6)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(6)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(7)]
+        string RemotePorts { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(7)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(7)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(9)]
+        string RemoteAddresses { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(9)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(9)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(11)]
+        NET_FW_RULE_DIRECTION_ Direction { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(11)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(11)] [param: In] set; }
+        [DispId(13)]
+        string InterfaceTypes { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(13)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(13)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(14)]
+        bool Enabled { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(14)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(14)] [param: In] set; }
+        /// <summary>
+        /// Bit mask of firewall profiles.
+        /// </summary>
+        [DispId(16)]
+        int Profiles { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(16)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(16)] [param: In] set; }
+        [DispId(18)]
+        NET_FW_ACTION_ Action { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(18)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(18)] [param: In] set; }
+    }
+
+    /// <summary>
+    /// Type-embedded COM interface of the rule collection. Enumeration comes from IEnumerable;
+    /// Item looks up a rule by its name. Calls go through IDispatch by DispId.
+    /// </summary>
+    [ComImport]
+    [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
+    public interface INetFwRules : IEnumerable
+    {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(2)]
+        void Add([In][MarshalAs(UnmanagedType.Interface)] INetFwRule rule);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(4)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        INetFwRule Item([In][MarshalAs(UnmanagedType.BStr)] string Name);
+    }
+}

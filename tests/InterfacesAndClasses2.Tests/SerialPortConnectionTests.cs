@@ -1,0 +1,61 @@
+using System.Collections.Concurrent;
+using System.IO.Ports;
+using InterfacesAndClasses2.Connection.Serial;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace InterfacesAndClasses2.Tests
+{
+    public class SerialPortConnectionTests
+    {
+        private readonly ITestOutputHelper _output;
+
+        public SerialPortConnectionTests(ITestOutputHelper output)
+        {
+            _output = output;
+        }
+
+        [Fact]
+        public void PortName_GetsComPrefixOnlyWhenMissing_InAnyCase()
+        {
+            Assert.Equal("COM3", new SerialPortConnection("3").SerialPort.PortName);
+            Assert.Equal("com3", new SerialPortConnection("com3").SerialPort.PortName);
+        }
+
+        [Fact]
+        public void OpensPort_SendsAndReceivesBytes()
+        {
+            using (var pair = PtyPair.Create(out var reason))
+            {
+                if (pair == null)
+                {
+                    _output.WriteLine("Skipped: " + reason);
+                    return;
+                }
+                var connection = new SerialPortConnection(pair.PortName, 115200);
+                var received = new BlockingCollection<byte[]>();
+                connection.DataReceived += (s, e) => received.Add(e.Data);
+                using (var peer = new SerialPort(pair.PeerName, 115200) { ReadTimeout = 3000 })
+                {
+                    peer.Open();
+                    connection.OpenConnection();
+                    Assert.True(connection.HasConnection());
+
+                    connection.SendData(new byte[] { 1, 2, 3 });
+                    var buffer = new byte[3];
+                    for (var read = 0; read < 3; read += peer.Read(buffer, read, 3 - read))
+                    {
+                    }
+                    Assert.Equal(new byte[] { 1, 2, 3 }, buffer);
+
+                    peer.Write(new byte[] { 4, 5 }, 0, 2);
+                    PtyPair.RaiseDataReceived(connection.SerialPort, 2);
+                    Assert.True(received.TryTake(out var data, 3000));
+                    Assert.Equal(new byte[] { 4, 5 }, data);
+                    connection.CloseConnection();
+                    Assert.False(connection.HasConnection());
+                }
+            }
+        }
+    }
+}
