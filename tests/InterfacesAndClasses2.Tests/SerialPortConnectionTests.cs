@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Concurrent;
 using System.IO.Ports;
+using InterfacesAndClasses2.Connection;
 using InterfacesAndClasses2.Connection.Serial;
 using Xunit;
 using Xunit.Abstractions;
@@ -22,8 +24,13 @@ namespace InterfacesAndClasses2.Tests
             Assert.Equal("com3", new SerialPortConnection("com3").SerialPort.PortName);
         }
 
-        [Fact]
-        public void OpensPort_SendsAndReceivesBytes()
+        /// <summary>
+        /// The library's connection and the program's own copy (CelloSimulator.Serial).
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void OpensPort_SendsAndReceivesBytes(bool programsConnection)
         {
             using (var pair = PtyPair.Create(out var reason))
             {
@@ -32,9 +39,11 @@ namespace InterfacesAndClasses2.Tests
                     _output.WriteLine("Skipped: " + reason);
                     return;
                 }
-                var connection = new SerialPortConnection(pair.PortName, 115200);
+                dynamic connection = programsConnection
+                    ? (object)new CelloSimulator.Serial.SerialPortConnection(pair.PortName)
+                    : new SerialPortConnection(pair.PortName, 115200);
                 var received = new BlockingCollection<byte[]>();
-                connection.DataReceived += (s, e) => received.Add(e.Data);
+                connection.DataReceived += new EventHandler<DataReceivedEventArgs>((s, e) => received.Add(e.Data));
                 using (var peer = new SerialPort(pair.PeerName, 115200) { ReadTimeout = 3000 })
                 {
                     peer.Open();
@@ -49,7 +58,7 @@ namespace InterfacesAndClasses2.Tests
                     Assert.Equal(new byte[] { 1, 2, 3 }, buffer);
 
                     peer.Write(new byte[] { 4, 5 }, 0, 2);
-                    PtyPair.RaiseDataReceived(connection.SerialPort, 2);
+                    PtyPair.RaiseDataReceived((SerialPort)connection.SerialPort, 2);
                     Assert.True(received.TryTake(out var data, 3000));
                     Assert.Equal(new byte[] { 4, 5 }, data);
                     connection.CloseConnection();

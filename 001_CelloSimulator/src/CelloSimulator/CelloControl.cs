@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
-using CelloManager;
+using static CelloSimulator.CelloManager;
 using KissNetData;
 using KissNetData.Answer;
 using KissNetData.Command;
@@ -13,7 +13,7 @@ using KissNetData.Data;
 using LiveCharts;
 using LiveCharts.Configurations;
 using LiveCharts.Wpf;
-using MainForm;
+using static CelloSimulator.MainForm;
 using CelloSimulator.Winforms.Cartesian.ConstantChanges;
 using Timer = System.Threading.Timer;
 
@@ -34,12 +34,12 @@ namespace CelloSimulator
         public CelloContainer Cello { get; set; }
         public CelloDebugInfo DebugInfo { get; set; }
 
-        private MainForm.MainForm _mainForm { get; set; }
+        private MainForm _mainForm { get; set; }
 
         public DateTime LastGraphUpdate { get; set; }
         public int ErrorCount { get; set; }
 
-        public CelloControl(MainForm.MainForm mainForm)
+        public CelloControl(MainForm mainForm)
         {
             InitializeComponent();
 

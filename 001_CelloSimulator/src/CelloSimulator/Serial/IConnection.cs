@@ -1,4 +1,5 @@
 using System;
+using InterfacesAndClasses2.Connection;
 
 namespace CelloSimulator.Serial
 {

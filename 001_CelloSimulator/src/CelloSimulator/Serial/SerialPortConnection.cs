@@ -1,4 +1,5 @@
 using System;
+using InterfacesAndClasses2.Connection;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Threading;
@@ -160,9 +161,7 @@ namespace CelloSimulator.Serial
             _serialPort = new SerialPort();
             _serialPort.ErrorReceived += SerialPort_ErrorReceived;
 
-            // Unlike the Portname setter, this check is case sensitive, so "com3" becomes
-            // "COMcom3".
-            SerialPort.PortName = ComPort.StartsWith("COM") ? ComPort : "COM" + ComPort;
+            SerialPort.PortName = ComPort.ToUpper().StartsWith("COM") ? ComPort : "COM" + ComPort;
             SerialPort.BaudRate = 115200;
             SerialPort.StopBits = StopBits.One;
             SerialPort.Parity = Parity.None;

@@ -683,7 +683,9 @@ namespace CelloSimulator.SimpleConfigurationWindows
 				return;
 			if (this._logger == null)
 			{
-				this._logger = new HouseBaseData.Log.LogWriter(this._logPath, this._logName, true);
+				// The separators are made the platform's, so the folder and the file in it resolve alike
+				// where backslashes are no separators (Mono).
+				this._logger = new HouseBaseData.Log.LogWriter(this._logPath.Replace('\\', Path.DirectorySeparatorChar), this._logName, true);
 				this._logger.MaxLogAgeInS = 10;
 			}
 
