@@ -82,13 +82,6 @@ namespace CelloSimulator.SimpleConfigurationWindows
 
         private void ButtonNext_Click(object sender, EventArgs e)
         {
-            // Without an SSID the Cello would be sent an empty WLAN, which deletes its settings.
-            if (string.IsNullOrWhiteSpace(_textBoxSsid.Text))
-            {
-                _textBoxSsid.BackColor = Color.Red;
-                return;
-            }
-
             _mainForm.CelloConfigurator.ApSSID = _textBoxSsid.Text;
             _mainForm.CelloConfigurator.ApPassword = _textBoxPassword.Text;
             _mainForm.CelloConfigurator.CloudUserName = _textBoxCloudUserName.Text;
