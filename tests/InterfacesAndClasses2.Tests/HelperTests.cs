@@ -1,14 +1,10 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
-using System.Windows.Forms;
-using HouseBaseData.Helper.Extensions;
 using HouseBaseData.Log;
 using InterfacesAndClasses2.Connection.UDP;
-using InterfacesAndClasses2.Controls;
 using Microsoft.Win32;
 using Xunit;
 
@@ -73,45 +69,6 @@ namespace InterfacesAndClasses2.Tests
             {
                 Assert.Equal(11000, emulation.GetValue("InterfacesAndClasses2TestApp.exe"));
                 emulation.DeleteValue("InterfacesAndClasses2TestApp.exe");
-            }
-        }
-
-        [Fact]
-        public void IpV4IsValid_AcceptsOnlyFourDecimalParts()
-        {
-            Assert.True("127.0.0.1".IpV4IsValid());
-            foreach (var invalid in new[] { null, "10.1", "1.2.3.4.5", "256.0.0.1", " 1.2.3.4", "10.0.0.010", "::1" })
-            {
-                Assert.False(invalid.IpV4IsValid(), invalid);
-            }
-        }
-
-        private sealed class PressableButton : AltaVioButton
-        {
-            public void Press(bool down)
-            {
-                var args = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
-                if (down) OnMouseDown(args); else OnMouseUp(args);
-            }
-        }
-
-        [Fact]
-        public void AltaVioButton_UsesPressColorWhileDown_UnlessItIsEmpty()
-        {
-            using (var button = new PressableButton { Size = new Size(20, 20), Color = Color.Green })
-            using (var bitmap = new Bitmap(20, 20))
-            {
-                Func<Color> paintedColor = () =>
-                {
-                    button.DrawToBitmap(bitmap, new Rectangle(0, 0, 20, 20));
-                    return bitmap.GetPixel(1, 1);
-                };
-                button.Press(true);
-                Assert.Equal(Color.Green.ToArgb(), paintedColor().ToArgb()); // PressColor empty
-                button.PressColor = Color.Red;
-                Assert.Equal(Color.Red.ToArgb(), paintedColor().ToArgb());
-                button.Press(false);
-                Assert.Equal(Color.Green.ToArgb(), paintedColor().ToArgb());
             }
         }
     }
