@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 
 namespace CelloWeb
@@ -109,9 +108,7 @@ namespace CelloWeb
                 case "POST firmwaredone":
                     var image = _upload.ToArray();
                     _upload = new MemoryStream();
-                    string md5;
-                    using (var hash = MD5.Create())
-                        md5 = BitConverter.ToString(hash.ComputeHash(image)).Replace("-", "").ToLowerInvariant();
+                    var md5 = FirmwareCloud.Md5(image);
                     if (image.Length == 0 || image.Length.ToString() != request.QueryString["size"] || md5 != request.QueryString["md5"])
                     {
                         Reply(response, 400, "firmware broken: " + image.Length + " bytes, MD5 " + md5);

@@ -42,7 +42,7 @@ namespace CelloWeb
                 Reply(response, 404, "not found");
         }
 
-        private static string Md5(byte[] data)
+        internal static string Md5(byte[] data)
         {
             using (var md5 = MD5.Create())
                 return System.BitConverter.ToString(md5.ComputeHash(data)).Replace("-", "").ToLowerInvariant();

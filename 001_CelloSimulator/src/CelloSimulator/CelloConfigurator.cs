@@ -12,6 +12,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using KissNetData;
 using NativeWifi;
 using Newtonsoft.Json;
 
@@ -336,7 +337,7 @@ namespace CelloSimulator
                 foreach (var info in wanted)
                 {
                     var target = Path.Combine(directory, info.File);
-                    if (File.Exists(target) && Md5(File.ReadAllBytes(target)) == info.Md5)
+                    if (KissNetFactory.ComputeMd5Hash(target) == info.Md5)
                         continue;
                     var firmware = Http.GetByteArrayAsync(info.Url).Result;
                     if (Md5(firmware) != info.Md5)
