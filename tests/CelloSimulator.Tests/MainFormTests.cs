@@ -43,9 +43,18 @@ namespace CelloSimulator.Tests
             });
             _uiThread.SetApartmentState(ApartmentState.STA);
             _uiThread.Start();
-            Assert.True(shown.Wait(10000));
-            // both Cellos answered the hello the window sent on opening
-            Assert.True(WaitFor(() => Row(_cello1.Mac) != null && Row(_cello2.Mac) != null));
+            try
+            {
+                Assert.True(shown.Wait(10000));
+                // both Cellos answered the hello the window sent on opening
+                Assert.True(WaitFor(() => Row(_cello1.Mac) != null && Row(_cello2.Mac) != null));
+            }
+            catch
+            {
+                // xunit does not dispose a test whose constructor failed: free the port for the next
+                Dispose();
+                throw;
+            }
         }
 
         public void Dispose()
