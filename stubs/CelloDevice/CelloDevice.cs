@@ -82,10 +82,12 @@ namespace CelloDevice
                     return Ok(telegram);
                 case KissNetDataEnd end when _firmware != null && end.Filename == _firmwareStart.Filename:
                     Directory.CreateDirectory(_firmwareFolder);
-                    FirmwareFile = Path.Combine(_firmwareFolder, Path.GetFileName(end.Filename));
-                    File.WriteAllBytes(FirmwareFile, _firmware.ToArray());
+                    var file = Path.Combine(_firmwareFolder, Path.GetFileName(end.Filename));
+                    File.WriteAllBytes(file, _firmware.ToArray());
                     _firmware = null;
-                    FirmwareMd5Ok = KissNetFactory.ComputeMd5Hash(FirmwareFile) == _firmwareStart.MD5.ToLowerInvariant();
+                    FirmwareMd5Ok = KissNetFactory.ComputeMd5Hash(file) == _firmwareStart.MD5.ToLowerInvariant();
+                    // set last: who waits for the file finds it written and checked
+                    FirmwareFile = file;
                     if (FirmwareMd5Ok)
                         return Ok(telegram);
                     return new List<KissNetTelegram> { new KissNetAnswerError(Mac, to, telegram.TelegramNumber, Enums.ErrorCodes.InvalidParameter, "MD5") };

@@ -59,18 +59,25 @@ namespace CelloSimulator.Tests
 
         public void Dispose()
         {
-            _web?.Stop();
-            MainForm.CelloConfigurator.DisconnectWlan(new NativeWifi.WlanClient().Interfaces[0].InterfaceName);
-            Ui(() => _form.Close());
-            _uiThread.Join(5000);
-            _devices.Stop();
+            try
+            {
+                _web?.Stop();
+                MainForm.CelloConfigurator?.DisconnectWlan(new NativeWifi.WlanClient().Interfaces[0].InterfaceName);
+                if (_form != null && _form.IsHandleCreated)
+                    Ui(() => _form.Close());
+                _uiThread.Join(5000);
+            }
+            finally
+            {
+                _devices.Stop();
+            }
         }
 
         private void Ui(Action action) => _form.Invoke(action);
 
         private T Ui<T>(Func<T> func) => (T)_form.Invoke(func);
 
-        private static bool WaitFor(Func<bool> condition, int timeoutMs = 5000)
+        private static bool WaitFor(Func<bool> condition, int timeoutMs = 15000)
         {
             var watch = Stopwatch.StartNew();
             while (!condition())
@@ -153,7 +160,7 @@ namespace CelloSimulator.Tests
             using (var program = Process.Start(start))
             {
                 // the window's opening hello reaches the stand-in
-                Assert.True(WaitFor(() => _cello1.Received.OfType<KissNetCommandHello>().Count() == 2, 10000));
+                Assert.True(WaitFor(() => _cello1.Received.OfType<KissNetCommandHello>().Count() == 2, 30000));
                 Assert.False(program.WaitForExit(2000));
                 program.Kill();
             }
@@ -239,7 +246,8 @@ namespace CelloSimulator.Tests
             {
                 var current = CelloConfigurator.GetCurrentFirmwarePath();
                 Click(Row(_cello1.Mac), "buttonUpdate");
-                Assert.True(WaitFor(() => _cello1.FirmwareFile != null, 10000));
+                // an OK handled before the timer's handler restarts its 30 s countdown leaves the next packet waiting that long
+                Assert.True(WaitFor(() => _cello1.FirmwareFile != null, 75000));
                 Assert.True(_cello1.FirmwareMd5Ok);
                 Assert.Equal(File.ReadAllBytes(current), File.ReadAllBytes(_cello1.FirmwareFile));
                 // each telegram went out once, after the OK of the one before

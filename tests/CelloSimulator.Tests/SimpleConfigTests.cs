@@ -60,27 +60,39 @@ namespace CelloSimulator.Tests
             });
             _ui.SetApartmentState(ApartmentState.STA);
             _ui.Start();
-            Assert.True(shown.Wait(10000));
+            if (!shown.Wait(10000))
+            {
+                // xunit does not dispose a test whose constructor failed: free the ports for the next
+                Dispose();
+                Assert.Fail("the window did not open");
+            }
         }
 
         public void Dispose()
         {
-            if (_ui.IsAlive)
-                _form.BeginInvoke(new Action(_form.Close));
-            _ui.Join(10000);
-            // The window's worker timer outlives it: with its scan stopped and no Cello left it only searches.
-            ((System.Threading.Timer)Field(_form.CelloConfigurator, "_scanTimer")).Change(Timeout.Infinite, Timeout.Infinite);
-            Thread.Sleep(100);
-            _form.CelloConfigurator.Cellos.Clear();
-            var adapter = new WlanClient().Interfaces[0];
-            adapter.Disconnect();
-            foreach (var profile in adapter.GetProfiles())
-                adapter.DeleteProfile(profile.profileName);
-            _cello.Stop();
-            _cloud.Stop();
-            Directory.Delete(_cloudFolder, true);
-            foreach (var preset in Directory.GetFiles(CelloConfigurator.SettingsDirectory, "SimpleConfigTest*.ini"))
-                File.Delete(preset);
+            try
+            {
+                // a test that closed the window itself has destroyed its handle already
+                if (_ui.IsAlive && _form.IsHandleCreated)
+                    _form.BeginInvoke(new Action(_form.Close));
+                _ui.Join(10000);
+                // The window's worker timer outlives it: with its scan stopped and no Cello left it only searches.
+                ((System.Threading.Timer)Field(_form.CelloConfigurator, "_scanTimer")).Change(Timeout.Infinite, Timeout.Infinite);
+                Thread.Sleep(100);
+                _form.CelloConfigurator.Cellos.Clear();
+                var adapter = new WlanClient().Interfaces[0];
+                adapter.Disconnect();
+                foreach (var profile in adapter.GetProfiles())
+                    adapter.DeleteProfile(profile.profileName);
+            }
+            finally
+            {
+                _cello.Stop();
+                _cloud.Stop();
+                Directory.Delete(_cloudFolder, true);
+                foreach (var preset in Directory.GetFiles(CelloConfigurator.SettingsDirectory, "SimpleConfigTest*.ini"))
+                    File.Delete(preset);
+            }
         }
 
         private static byte[] Firmware(int size) => Guid.NewGuid().ToByteArray().Concat(new byte[size]).ToArray();
