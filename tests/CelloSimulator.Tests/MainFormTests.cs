@@ -292,9 +292,6 @@ namespace CelloSimulator.Tests
         {
             var row = ConfigRow();
             Connect(row);
-            MainForm.CelloConfigurator.ApSSID = "HomeWlan";
-            MainForm.CelloConfigurator.ApPassword = "secret";
-            MainForm.CelloConfigurator.CloudUserName = "user@home";
             Assert.Equal(System.Drawing.Color.Red, Ui(() =>
             {
                 Find<Button>(row, "buttonConfigure").PerformClick();
@@ -306,7 +303,11 @@ namespace CelloSimulator.Tests
             Ui(() => Find<ComboBox>(row, "comboBoxCloudDescription").Text = "Bad");
             Click(row, "buttonConfigure");
             Assert.True(WaitFor(() => !row.CelloConfig.IsConnected));
-            Assert.Equal(new[] { "HomeWlan", "secret", "user@home", "Bad" }, new[] { "SSID", "PASSWORD", "CLOUDUSER", "CLOUDDESCRIPTION" }.Select(key => _web.Settings[key]));
+            // the home WLAN and cloud user come from the program's settings
+            var settings = ConfigurationManager.AppSettings;
+            var expected = new[] { settings["ApSSID"], settings["ApPassword"], settings["CloudUserName"], "Bad" };
+            Assert.All(expected, Assert.NotEmpty);
+            Assert.Equal(expected, new[] { "SSID", "PASSWORD", "CLOUDUSER", "CLOUDDESCRIPTION" }.Select(key => _web.Settings[key]));
         }
 
         [Fact]
@@ -331,10 +332,12 @@ namespace CelloSimulator.Tests
             Connect(row);
             Click(row, "buttonReboot");
             Assert.Equal(2, _web.Reboots);
-            MainForm.CelloConfigurator.ApSSID = "HomeWlan";
             Connect(row);
             Click(row, "buttonConfigureWlan");
-            Assert.Equal("HomeWlan", _web.Settings["SSID"]);
+            Assert.NotEmpty(ConfigurationManager.AppSettings["ApSSID"]);
+            Assert.Equal(ConfigurationManager.AppSettings["ApSSID"], _web.Settings["SSID"]);
+            Assert.Equal(ConfigurationManager.AppSettings["ApPassword"], _web.Settings["PASSWORD"]);
+            Assert.True(WaitFor(() => !row.CelloConfig.IsConnected));
             Connect(row);
             Click(row, "buttonDeleteWlan");
             Assert.Equal("", _web.Settings["SSID"]);

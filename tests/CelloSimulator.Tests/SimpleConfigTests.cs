@@ -169,7 +169,10 @@ namespace CelloSimulator.Tests
             Ui(() =>
             {
                 var boxes = Page.Controls.OfType<TextBox>().ToList();
-                boxes[0].Text = "HomeNet";
+                // the page starts with the home WLAN and cloud user of the program's settings
+                var appSettings = System.Configuration.ConfigurationManager.AppSettings;
+                Assert.Equal(new[] { appSettings["ApSSID"], appSettings["ApPassword"], appSettings["CloudUserName"] }, boxes.Select(box => box.Text));
+                boxes[0].Text = "GuestNet";
                 boxes[1].Text = "secret12";
                 boxes[2].Text = "user@home";
                 Page.Controls.OfType<ComboBox>().Single().SelectedItem = "Küche";
@@ -182,7 +185,7 @@ namespace CelloSimulator.Tests
             UntilSearchingAgain();
 
             var settings = _cello.Settings;
-            Assert.Equal(new[] { "HomeNet", "secret12", "user@home", "Küche", "15" }, new[] { "SSID", "PASSWORD", "CLOUDUSER", "CLOUDDESCRIPTION", "DIRECTORPWM" }.Select(key => settings[key]));
+            Assert.Equal(new[] { "GuestNet", "secret12", "user@home", "Küche", "15" }, new[] { "SSID", "PASSWORD", "CLOUDUSER", "CLOUDDESCRIPTION", "DIRECTORPWM" }.Select(key => settings[key]));
             Assert.Equal(0, _cello.Reboots);
             Assert.Empty(new WlanClient().Interfaces[0].GetProfiles());
         }

@@ -116,9 +116,9 @@ namespace CelloSimulator
         public bool IsOneOrMoreCelloReachable => Cellos.Values.Any(cello => cello.WlanSignalQuality > 0);
 
         /// <summary>The home WLAN the Cello is to join.</summary>
-        public string ApSSID { get; set; } = "";
-        public string ApPassword { get; set; } = "";
-        public string CloudUserName { get; set; } = "";
+        public string ApSSID { get; set; } = ConfigurationManager.AppSettings["ApSSID"] ?? "";
+        public string ApPassword { get; set; } = ConfigurationManager.AppSettings["ApPassword"] ?? "";
+        public string CloudUserName { get; set; } = ConfigurationManager.AppSettings["CloudUserName"] ?? "";
         public string CloudDescription { get; set; } = "";
 
         /// <summary>Progress of the running firmware upload, for display.</summary>

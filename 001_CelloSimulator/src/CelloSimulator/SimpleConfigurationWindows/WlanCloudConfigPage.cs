@@ -64,7 +64,6 @@ namespace CelloSimulator.SimpleConfigurationWindows
             _textBoxSsid.Text = _mainForm.CelloConfigurator.ApSSID;
             _textBoxPassword.Text = _mainForm.CelloConfigurator.ApPassword;
             _textBoxCloudUserName.Text = _mainForm.CelloConfigurator.CloudUserName;
-            _textBoxSsid.BackColor = Color.Black;
             _comboBoxCloudDescription.Items.Clear();
             var description = _mainForm.ActualConnectedCello?.Description;
             if (string.IsNullOrEmpty(description))
