@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using KissNetData;
@@ -84,6 +85,27 @@ namespace KissNetData.Tests
 
             Assert.StartsWith("[ERR]", KissNetFactoryFromJson.ConvertJsonDataToKissData("{\"header\":{\"telType\":\"weather\"},\"payload\":{}}"));
             Assert.Equal(string.Empty, KissNetFactoryFromJson.ConvertJsonDataToKissData("{not json"));
+        }
+
+        [Fact]
+        public void DecimalsWrittenUnderACommaCultureParseBackTheSame()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var dimmer = (KissNetCommandDimmerSet)KissNetFactory.CreateTelegram(Write(new KissNetCommandDimmerSet(Pc, Cello, 1, 0.5f), 1));
+                var shutter = (KissNetCommandShutterSet)KissNetFactory.CreateTelegram(Write(new KissNetCommandShutterSet(Pc, Cello, 1, "HL", 0.5f, 0.25f), 2));
+                var color = (KissNetEventColorDimmerChange)KissNetFactory.CreateTelegram(Write(new KissNetEventColorDimmerChange(Cello, Pc, 1, 0.5f, 0.25f, 0.75f), 3));
+                string directorText = Write(new KissNetCommandDirectorSet(Pc, Cello, 1, "CEL", 22.5f), 4);
+                var director = (KissNetCommandDirectorSet)KissNetFactory.CreateTelegram(directorText);
+                Assert.Equal(new[] { 0.5f, 0.5f, 0.25f, 0.5f, 0.25f, 0.75f, 22.5f }, new[] { dimmer.Value, shutter.Height, shutter.LamPos, color.H, color.S, color.V, director.Value });
+                Assert.Contains("|V=22.5|", directorText);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -49,7 +49,7 @@ namespace KissNetData.Command
         {
             CommandData = string.Empty;
             // Always three decimals, e.g. 0.5 is written "0.500".
-            CommandData += "|" + PrefixValue + "=" + Value.ToString("0.000");
+            CommandData += "|" + PrefixValue + "=" + Value.ToString("0.000", CultureInfo.InvariantCulture);
             base.PrepareDataBody();
         }
 

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace KissNetData.Command
 {
     public class KissNetCommandDirectorSet : KissNetCommandTelegram
@@ -26,7 +28,7 @@ namespace KissNetData.Command
             try
             {
                 _unit = GetCommandData(PrefixUnit);
-                float.TryParse(GetCommandData(PrefixValue), out _value);
+                float.TryParse(GetCommandData(PrefixValue), NumberStyles.Any, CultureInfo.InvariantCulture, out _value);
             }
             catch (System.Exception e)
             {
@@ -50,7 +52,7 @@ namespace KissNetData.Command
         {
             CommandData = string.Empty;
             CommandData += "|" + PrefixUnit + "=" + Unit;
-            CommandData += "|" + PrefixValue + "=" + Value.ToString();
+            CommandData += "|" + PrefixValue + "=" + Value.ToString(CultureInfo.InvariantCulture);
             base.PrepareDataBody();
         }
 

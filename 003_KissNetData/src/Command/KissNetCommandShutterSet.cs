@@ -96,8 +96,8 @@ namespace KissNetData.Command
             // set, e.g. "|CMD=HL|H=0.500|L=1.000".
             if (Command == CommandHeightLamPos)
             {
-                CommandData += "|" + PrefixHeight + "=" + Height.ToString("0.000");
-                CommandData += "|" + PrefixLamPos + "=" + LamPos.ToString("0.000");
+                CommandData += "|" + PrefixHeight + "=" + Height.ToString("0.000", CultureInfo.InvariantCulture);
+                CommandData += "|" + PrefixLamPos + "=" + LamPos.ToString("0.000", CultureInfo.InvariantCulture);
             }
             base.PrepareDataBody();
         }

@@ -191,16 +191,16 @@ namespace KissNetData.Event
             // Only values of zero or more are written; for example H=0.5, S=-1, V=1 gives
             // "|H=0.500|V=1.000".
             if (H >= 0)
-                EventData += "|" + PrefixHue + "=" + H.ToString("0.000");
+                EventData += "|" + PrefixHue + "=" + H.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
 
             if (S >= 0)
-                EventData += "|" + PrefixSaturation + "=" + S.ToString("0.000");
+                EventData += "|" + PrefixSaturation + "=" + S.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
 
             if (Temp >= 0)
                 EventData += "|" + PrefixTemp + "=" + Temp.ToString();
 
             if (V >= 0)
-                EventData += "|" + PrefixValue + "=" + V.ToString("0.000");
+                EventData += "|" + PrefixValue + "=" + V.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture);
 
             base.PrepareDataBody();
         }
