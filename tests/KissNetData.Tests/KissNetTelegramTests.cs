@@ -109,6 +109,14 @@ namespace KissNetData.Tests
         }
 
         [Fact]
+        public void WheelGestureKeepsItsAngle()
+        {
+            var wheel = new KissNetEventSwitchGesture(Cello, Pc) { SwitchGesture = Enums.SwitchGesture.WheelClockwise, SwitchAngle = 15 };
+            var parsed = (KissNetEventSwitchGesture)KissNetFactory.CreateTelegram(Write(wheel, 1));
+            Assert.Equal(new object[] { Enums.SwitchGesture.WheelClockwise, 15 }, new object[] { parsed.SwitchGesture, parsed.SwitchAngle });
+        }
+
+        [Fact]
         public void FileIsSplitIntoStartPacketsAndEndThatRebuildTheFile()
         {
             string path = Path.GetTempFileName();

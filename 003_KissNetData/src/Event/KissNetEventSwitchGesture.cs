@@ -156,15 +156,15 @@ namespace KissNetData.Event
         /// </summary>
         private void MakeGestureString()
         {
-            // A gesture of NotDefined is written as the click mode alone, matching the single-part
-            // form the parser accepts.
+            // A gesture of NotDefined is written as the click mode alone and a wheel gesture with its
+            // angle, matching the forms the parser accepts.
             if (_switchGesture == Enums.SwitchGesture.NotDefined)
             {
                 _gestureAsString = _switchClickMode.ToString();
             }
             else
             {
-                _gestureAsString = _switchGesture.ToString() + GestureSeperator + _switchClickMode.ToString();
+                _gestureAsString = _switchGesture.ToString() + GestureSeperator + (IsWheelGesture ? _switchAngle.ToString() : _switchClickMode.ToString());
             }
         }
 
