@@ -194,7 +194,7 @@ namespace KissNetData
                         jsonData.Header.Channel,
                         ParseFloatFromDict(jsonData.Payload, "hue"),
                         ParseFloatFromDict(jsonData.Payload, "saturation"),
-                        ParseFloatFromDict(jsonData.Payload, "value"));
+                        ParseFloatFromDict(jsonData.Payload, "value")) { Temp = ParseIntFromDict(jsonData.Payload, "temperature") };
                     break;
                 case "dimmerchange":
                     telegram = new KissNetEventDimmerChange(

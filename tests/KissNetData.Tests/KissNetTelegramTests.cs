@@ -117,6 +117,15 @@ namespace KissNetData.Tests
         }
 
         [Fact]
+        public void WhiteLightJsonConvertsBackWithItsTemperature()
+        {
+            var white = new KissNetEventColorDimmerChange(Cello, Pc, 1, 2700, 0.5f) { TelegramNumber = 2 };
+            white.PrepareJson();
+            white.PrepareDataBody();
+            Assert.Equal(white.Data, KissNetFactoryFromJson.ConvertJsonDataToKissData(JsonConvert.SerializeObject(white.JsonData)));
+        }
+
+        [Fact]
         public void FileIsSplitIntoStartPacketsAndEndThatRebuildTheFile()
         {
             string path = Path.GetTempFileName();

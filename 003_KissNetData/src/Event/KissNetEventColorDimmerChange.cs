@@ -209,10 +209,11 @@ namespace KissNetData.Event
         {
             JsonData.Header.Add(JSON_PREFIX_SUBTYPE, "colorDimmerChange");
             // The JSON payload always holds hue, saturation and value, even when they are -1, and
-            // never the temperature.
+            // the temperature only when it is used.
             JsonData.Payload.Add("hue", Math.Round(H, 3));
             JsonData.Payload.Add("saturation", Math.Round(S, 3));
             JsonData.Payload.Add("value", Math.Round(V, 3));
+            if (Temp >= 0) JsonData.Payload.Add("temperature", Temp);
 
             base.PrepareJson();
         }
