@@ -424,7 +424,7 @@ namespace KissNetData {
         new KissExample("Dimmer - Einschalthelligkeit (Veraltet)","C|LDCFG|CH=1|CFG=DimValueMin|V=0.1","V=Veraltet ab Cello V.2.2.36 (gibt ein obsolete error), Minimale Helligkeit in Prozent beim Einschalten (0-1). Default 0.1 (10%)"),
         new KissExample("Dimmer - Farbtemperatur Minimum","C|LDCFG|CH=1|CFG=DimColorTempMin|V=2200","V=Unterer Grenzwert für Farbtemperatur in Kelvin (nur für WW/CW)"),
         new KissExample("Dimmer - Farbtemperatur Maximum","C|LDCFG|CH=1|CFG=DimColorTempMax|V=6500","V=Oberer Grenzwert für Farbtemperatur in Kelvin (nur für WW/CW)"),
-        new KissExample("Dimmer - Geschwindigkeit","LDCFG|CH=1|CFG=DimSpeed|V=0","V=Geschwindigkeit beim Wheelen (0-1, 0=schnell, 1=langsam)"),
+        new KissExample("Dimmer - Geschwindigkeit","C|LDCFG|CH=1|CFG=DimSpeed|V=0","V=Geschwindigkeit beim Wheelen (0-1, 0=schnell, 1=langsam)"),
 
         new KissExample("Media Befehl ausführen","C|MESET|CH=1|CMD=PLAY|P1=bli|P2=bla|P3=blu","")
       };
