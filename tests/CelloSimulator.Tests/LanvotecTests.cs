@@ -25,6 +25,7 @@ namespace CelloSimulator.Tests
             var pair = Assert.IsType<LanvotecDataPairDevice>(Read("{\"command\":\"PairDevice\",\"deviceid\":\"d1\",\"username\":\"anna\",\"desc\":\"Kitchen\"}"));
             Assert.Equal(new[] { "pairdevice", "d1", "anna", "Kitchen" }, new[] { pair.Command, pair.DeviceId, pair.UserName, pair.Description });
             Assert.IsType<LanvotecDataCheckAccessKey>(Read("{\"command\":\"checkaccess\"}"));
+            Assert.Equal("k1", Assert.IsType<LanvotecDataCheckAccessKey>(Read("{\"command\":\"checkaccesskey\",\"accesskey\":\"k1\"}")).AccessKey);
             Assert.Equal(typeof(LanvotecData), Read("{\"command\":\"reboot\",\"deviceid\":\"d1\"}").GetType());
 
             Assert.Equal("{\"communicationkey\":\"c\",\"expirationinminutes\":5,\"command\":\"accesskeyconfirm\"}",

@@ -181,8 +181,18 @@ namespace CelloSimulator.Tests
             Ui(() => Find<NumericUpDown>(_form, "numericUpDownPayload").Value = 1);
             var cello = Row(_cello1.Mac).Cello;
             var watch = Stopwatch.StartNew();
-            Click(Row(_cello1.Mac), "Button_StressTest");
-            Assert.True(WaitFor(() => cello.ReceiveCount >= 10));
+            // as under a debugger: a control touched off its thread throws (the start delay runs on a pool thread)
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Click(Row(_cello1.Mac), "Button_StressTest");
+                Assert.True(WaitFor(() => cello.ReceiveCount >= 10));
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
+            Assert.Equal(System.Drawing.Color.Green, Ui(() => Find<Button>(Row(_cello1.Mac), "Button_StressTest").BackColor));
             Click(Row(_cello1.Mac), "Button_StressTest");
             // 10 echoes 50 ms apart take about half a second
             Assert.InRange(watch.ElapsedMilliseconds, 400, 3000);
@@ -308,6 +318,13 @@ namespace CelloSimulator.Tests
             var expected = new[] { settings["ApSSID"], settings["ApPassword"], settings["CloudUserName"], "Bad" };
             Assert.All(expected, Assert.NotEmpty);
             Assert.Equal(expected, new[] { "SSID", "PASSWORD", "CLOUDUSER", "CLOUDDESCRIPTION" }.Select(key => _web.Settings[key]));
+
+            // a Cello that does not take the settings leaves the row in ErrorConfig
+            _web.Stop();
+            _web = null;
+            Connect(row);
+            Click(row, "buttonConfigure");
+            Assert.True(WaitFor(() => Text(row, "labelStatus") == "ErrorConfig"));
         }
 
         [Fact]

@@ -187,11 +187,11 @@ namespace CelloSimulator
 
         public void SendConfig()
         {
-            // WLAN settings are sent before the cloud settings. The state ends as EndConfig
-            // whatever the two sends return.
-            MainForm.CelloConfigurator.SendWlanConfigToCello(MainForm.CelloConfigurator.ApSSID, MainForm.CelloConfigurator.ApPassword, false);
-            MainForm.CelloConfigurator.SendCloudConfigToCello(MainForm.CelloConfigurator.CloudUserName, MainForm.CelloConfigurator.CloudDescription);
-            _configState = ConfigState.EndConfig;
+            // WLAN settings are sent before the cloud settings, both always (&, not &&). The state
+            // ends as EndConfig only if the Cello took both, else as ErrorConfig.
+            _configState = MainForm.CelloConfigurator.SendWlanConfigToCello(MainForm.CelloConfigurator.ApSSID, MainForm.CelloConfigurator.ApPassword, false) &
+                           MainForm.CelloConfigurator.SendCloudConfigToCello(MainForm.CelloConfigurator.CloudUserName, MainForm.CelloConfigurator.CloudDescription)
+                ? ConfigState.EndConfig : ConfigState.ErrorConfig;
             DisconnectWlanEvent?.Invoke(this, new EventArgs());
         }
 
@@ -362,13 +362,13 @@ namespace CelloSimulator
                 buttonCelloConfigSendConfig.BackColor = System.Drawing.Color.Red;
                 return;
             }
-            _configState = ConfigState.SendConfig;
             var item = (ComboBoxConfigItem)comboBoxConfig.SelectedItem;
             if (item == null || string.IsNullOrWhiteSpace(item.Text))
             {
                 buttonCelloConfigSendConfig.BackColor = System.Drawing.Color.Red;
                 return;
             }
+            _configState = ConfigState.SendConfig;
             // The pairs are form-url-encoded. For example, the "Set pwm to 15" preset becomes
             // DIRECTORPWM=15.
             var sendConfigContent = new FormUrlEncodedContent(item.Content);

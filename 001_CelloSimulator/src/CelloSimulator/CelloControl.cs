@@ -412,12 +412,12 @@ namespace CelloSimulator
         }
 
         /// <summary>
-        /// Sends one echo per Interval until _runStresstest is cleared. An exception is logged and
-        /// rethrown, which ends this thread.
+        /// Sends one echo per Interval until _runStresstest is cleared or a newer send thread has
+        /// started. An exception is logged and ends this thread.
         /// </summary>
         private void SendStressTestTask()
         {
-            while (_runStresstest)
+            while (_runStresstest && _sendDataThread == Thread.CurrentThread)
             {
                 try
                 {
@@ -427,7 +427,7 @@ namespace CelloSimulator
                 catch (Exception e)
                 {
                     Console.WriteLine(e);
-                    throw;
+                    return;
                 }
                 Thread.Sleep(_mainForm.celloManager.Interval);
             }
@@ -509,7 +509,8 @@ namespace CelloSimulator
 
         private void StartStressTestThread(object o)
         {
-            Button_StressTest.BackColor = System.Drawing.Color.Green;
+            // The timer fires on a thread-pool thread, so the button is coloured on the UI thread.
+            BeginInvoke((Action)(() => Button_StressTest.BackColor = System.Drawing.Color.Green));
 
             if (_mainForm.TestStartDateTime == DateTime.MinValue)
                 _mainForm.TestStartDateTime = DateTime.Now;
@@ -524,7 +525,8 @@ namespace CelloSimulator
         }
 
         /// <summary>
-        /// Only clears the flag. The send thread exits after finishing its current sleep.
+        /// Only clears the flag. The send thread exits after finishing its current sleep, or once a
+        /// restart has started a newer one.
         /// </summary>
         public void StopStressTest()
         {
@@ -642,8 +644,9 @@ namespace CelloSimulator
             if (fTelegram != null)
                 _mainForm.SendToUdp(fTelegram, Cello);
             // Setting Interval on a running System.Timers.Timer restarts its countdown. Each
-            // packet therefore waits 30 s for its ack before being resent.
-            _firmwareUpdateTimer.Interval = 30000;
+            // packet therefore waits 30 s for its ack before being resent. The field is null once
+            // the update has stopped, so the timer that fired is the one set.
+            ((System.Timers.Timer)sender).Interval = 30000;
         }
 
         private void FirmwareUpdateOkReceived(KissNetAnswerOk answer)

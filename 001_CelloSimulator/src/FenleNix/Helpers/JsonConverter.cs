@@ -19,9 +19,8 @@ namespace FenleNix.Helpers
             }
             else if (FieldExists("command", jObject))
             {
-                // Matched in lower case. "checkaccess" does not equal Commands.CheckAccessKey
-                // lowered ("checkaccesskey"), so the two spellings differ between incoming and
-                // outgoing messages.
+                // Matched in lower case. Incoming messages may spell the access check "checkaccess"
+                // or as Commands.CheckAccessKey lowered ("checkaccesskey"); both are read.
                 switch(FieldValue("command", jObject).ToLower())
                 {
                     case "registerdevice":
@@ -35,6 +34,7 @@ namespace FenleNix.Helpers
                     case "accesskeyconfirm":
                         return new LanvotecDataAccessKeyConfirm();
                     case "checkaccess":
+                    case "checkaccesskey":
                         return new LanvotecDataCheckAccessKey();
                     case "hello":
                         return new LanvotecDataHello();
