@@ -272,13 +272,45 @@ namespace CelloSimulator.Tests
                     firmwareList.SelectedItem = firmwareList.Items.Cast<FirmwareUpdatePage.ComboboxItemFirmware>().Single(item => item.Path == debugFile);
                     return true;
                 });
-                Click("ButtonNext");
+                // a second click before the page hides its buttons starts no second upload
+                var next = Find<Control>("ButtonNext");
+                Raise(next, "OnClick", EventArgs.Empty);
+                Raise(next, "OnClick", EventArgs.Empty);
                 Until(() => Find<Label>("labelState").Text == "Erfolg!");
+                Thread.Sleep(1000);
+                Assert.Equal(new object[] { "Erfolg!", 1 }, new object[] { Find<Label>("labelState").Text, _cello.Reboots });
                 Assert.Equal(debugFirmware, _cello.Firmware);
             }
             finally
             {
                 File.Delete(debugFile);
+            }
+        }
+
+        [Fact]
+        public void OfTwoNewCellosOnlyTheNewestIsConnected()
+        {
+            ToSelectionPage();
+            // the WLAN stand-in reads the access points in the air from the settings at each scan; Mono's
+            // ConfigurationManager hands out copies of them, so its cached configuration is changed
+            var system = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var accessPoints = ((System.Configuration.Configuration)Field(system, "cfg")).AppSettings.Settings["WlanStandInAccessPoints"];
+            var inTheAir = accessPoints.Value;
+            try
+            {
+                foreach (var id in new[] { "Cello_AABBCCDDEE01", "Cello_AABBCCDDEE02" })
+                {
+                    accessPoints.Value += ";" + id + ":70";
+                    Until(() => _form.CelloConfigurator.Cellos.ContainsKey(id));
+                }
+                Select(Selection.AbortNewStart);
+                Until(() => Page is SelectionPage && _form.ActualConnectedCello != null && _form.ActualConnectedCello.Id != "Cello_AABBCCDDEEFF");
+                Assert.Equal("Cello_AABBCCDDEE02", _form.ActualConnectedCello.Id);
+                Assert.False(_form.CelloConfigurator.Cellos["Cello_AABBCCDDEE01"].WasAlreadyConnected);
+            }
+            finally
+            {
+                accessPoints.Value = inTheAir;
             }
         }
 

@@ -272,7 +272,8 @@ namespace CelloSimulator.SimpleConfigurationWindows
         {
             // The state is set before the thread starts, and the page only redraws through
             // UpdateUI. A refresh right after the click therefore already shows the upload state
-            // and hides the buttons.
+            // and hides the buttons. A click that comes while an upload runs starts no second one.
+            if (_state == State.upload) return;
             _state = State.upload;
             var t = new Thread(UploadFirmware);
             t.Start();

@@ -514,8 +514,12 @@ namespace CelloSimulator.SimpleConfigurationWindows
             finally
             {
                 // This re-arms the one-shot timer after every run, including after an exception or
-                // the early return, so the worker keeps running.
-                this._workTimer.Change(Math.Max(1000, _workTimerIntervalInMs - st.ElapsedMilliseconds), -1);
+                // the early return, so the worker keeps running until the form is disposed; the
+                // first run after that releases the timer.
+                if (this.IsDisposed)
+                    this._workTimer.Dispose();
+                else
+                    this._workTimer.Change(Math.Max(0, _workTimerIntervalInMs - st.ElapsedMilliseconds), -1);
             }
         }
 
@@ -589,6 +593,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
 			        {
 				        this.ActualConnectedCello = enumerateCello.Value;
 				        this._actualState = ActualState.GetInfo;
+				        break;
 			        }
 		        }
 				goto case ActualState.Wait;
@@ -667,7 +672,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
         private void MainFormSimpleConfig_KeyDown(object sender, KeyEventArgs e)
         {
             // Toggles the same flag as the start page and the touch label.
-            if (e.KeyData.HasFlag(Keys.Control) && e.KeyData.HasFlag(Keys.Shift) && e.KeyData.HasFlag(Keys.D))
+            if (e.KeyData.HasFlag(Keys.Control) && e.KeyData.HasFlag(Keys.Shift) && e.KeyCode == Keys.D)
             {
 	            this.DoDebug = !this.DoDebug;
             }
@@ -769,7 +774,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
 			// 
 			this.panel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom;
 			this.panel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-			this.panel.Controls.Add(this.labelDebugLog);
+			this.Controls.Add(this.labelDebugLog);
 			this.panel.Location = new System.Drawing.Point(12, 1);
 			this.panel.Name = "panel";
 			this.panel.Size = new System.Drawing.Size(810, 910);
