@@ -91,6 +91,30 @@ namespace InterfacesAndClasses2.Tests
         }
 
         [Fact]
+        public void Udp_WithoutLocalAddress_SendsFromThePortOnAnyAddress()
+        {
+            var port = FreeUdpPort();
+            var connection = new UdpConnection("127.0.0.1", port);
+            using (var device = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                // Bound to the address itself, the device gets the unicast before the listener.
+                device.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                device.ReceiveTimeout = 3000;
+                device.Bind(new IPEndPoint(IPAddress.Loopback, port));
+                connection.OpenConnection();
+                try
+                {
+                    connection.SendData(new byte[] { 8, 9 });
+                    Assert.Equal(2, device.Receive(new byte[16]));
+                }
+                finally
+                {
+                    connection.CloseConnection();
+                }
+            }
+        }
+
+        [Fact]
         public void Tcp_ExchangesBytes_AndReconnectsAfterPeerDrops()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -265,8 +265,8 @@ namespace InterfacesAndClasses2.Connection.UDP
                 // nothing is sent.
                 if (bytes.Length > 0 && _udpServer != null && _udpServer.IsRunning)
                 {
-                    // If either address is not valid IPv4, nothing is sent and no event is raised.
-                    if (_localIpAddress.IpV4IsValid()  && _ipAddress.IpV4IsValid())
+                    // If the remote address is not valid IPv4, nothing is sent and no event is raised.
+                    if (_ipAddress.IpV4IsValid())
                     {
                        var remote = new IPEndPoint(IPAddress.Parse(_ipAddress), _udpPort);
 
@@ -274,8 +274,9 @@ namespace InterfacesAndClasses2.Connection.UDP
                        IPEndPoint endPoint;
                       
                        // Both ends use _udpPort; with port 5000 the packet goes from local:5000 to
-                       // remote:5000.
-                       endPoint = new IPEndPoint(IPAddress.Parse(_localIpAddress), _udpPort);
+                       // remote:5000. Without a valid local address it leaves the socket bound to
+                       // any address on that port.
+                       endPoint = new IPEndPoint(_localIpAddress.IpV4IsValid() ? IPAddress.Parse(_localIpAddress) : IPAddress.Any, _udpPort);
 
                         _udpServer.SendPacket(endPoint, bytes, 0, bytes.Length, remote);
                     }
