@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using InterfacesAndClasses2.Connection;
 using InterfacesAndClasses2.Connection.TCP;
 using InterfacesAndClasses2.Connection.UDP;
@@ -150,6 +151,13 @@ namespace InterfacesAndClasses2.Tests
                 connection.CloseConnection();
                 listener.Stop();
             }
+        }
+
+        [Fact]
+        public void Tcp_OpenConnection_ReturnsWhenTheConnectCannotStart()
+        {
+            var connection = new TcpConnection("127.0.0.1", -1);
+            Assert.True(Task.Run(() => connection.OpenConnection()).Wait(3000));
         }
 
         private static TcpClient Accept(TcpListener listener)

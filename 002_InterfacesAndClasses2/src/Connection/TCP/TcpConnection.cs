@@ -122,9 +122,9 @@ namespace InterfacesAndClasses2.Connection.TCP
                 {
                     ConnectionStateChanged.Invoke(this, new ConnectionStateEventArgs(false, "[ERR] TCP connection NOT ready...", false));
                 }
-                // Sleeps 10 s on the calling thread and then retries with force. Repeated failures
-                // therefore keep recursing on that thread.
-                ForceReconnectAfter10Seconds();
+                // Retries with force after 10 s on a background thread of its own, so the caller
+                // returns and repeated failures do not recurse on its thread.
+                new Thread(ForceReconnectAfter10Seconds) { IsBackground = true }.Start();
             }
         }
 
