@@ -136,6 +136,10 @@ namespace InterfacesAndClasses2.Tests
                     peer.GetStream().Write(new byte[] { 4, 5, 6 }, 0, 3);
                     Assert.True(received.TryTake(out var data, 3000));
                     Assert.Equal(new byte[] { 4, 5, 6 }, data);
+
+                    // Once the peer ends its stream, the connection closes its end too.
+                    peer.Client.Shutdown(SocketShutdown.Send);
+                    Assert.Equal(-1, peer.GetStream().ReadByte());
                 }
 
                 // The observer checks once a second and opens a new link.
@@ -168,7 +172,7 @@ namespace InterfacesAndClasses2.Tests
         }
 
         /// <summary>
-        /// Reads count payload bytes, skipping the zero bytes HasConnection sends as a probe.
+        /// Reads count bytes: the payload alone, as the connection's checks send no data.
         /// </summary>
         private static byte[] ReadPayload(TcpClient peer, int count)
         {
@@ -178,10 +182,7 @@ namespace InterfacesAndClasses2.Tests
             {
                 var value = peer.GetStream().ReadByte();
                 Assert.NotEqual(-1, value);
-                if (value != 0)
-                {
-                    payload.Add((byte)value);
-                }
+                payload.Add((byte)value);
             }
             return payload.ToArray();
         }

@@ -53,11 +53,10 @@ namespace InterfacesAndClasses2.Connection.TCP
                 }
                 try
                 {
-                    // send a single zero byte to test if client is really alive
+                    // a send of zero bytes tests if client is really alive
                     var zeroByte = new byte[1];
-                    // Sends one real zero byte to the peer on every check. The observer calls this
-                    // about once a second, so the device receives those bytes as data.
-                    TcpClient.Client.Send(zeroByte);
+                    // Its count is 0, so no data reaches the peer however often this is called.
+                    TcpClient.Client.Send(zeroByte, 0, SocketFlags.None);
                 }
                 catch (SocketException)
                 {
@@ -212,8 +211,8 @@ namespace InterfacesAndClasses2.Connection.TCP
                     return;
                 }
                 var readbytes = result.AsyncState as byte[];
-                // EndRead returns 0 when the peer closes. Nothing is raised then, but another read
-                // is still queued.
+                // EndRead returns 0 when the peer closes. Nothing is raised then, and this end is
+                // closed too instead of queuing another read, so the observer sees the lost link.
                 var length = ns.EndRead(result);
                 // Copies only the bytes read. For example, 12 bytes into an 8192-byte buffer gives
                 // a 12-byte array, so handlers never share the reused buffer.
@@ -223,6 +222,11 @@ namespace InterfacesAndClasses2.Connection.TCP
                 if (length > 0 && DataReceived != null)
                 {
                     DataReceived.Invoke(this, new DataReceivedEventArgs(bytes));
+                }
+                if (length == 0)
+                {
+                    _tcpClient.Close();
+                    return;
                 }
                 // Queuing the next read after the handler runs keeps data in order, but a slow
                 // handler delays further reads.
