@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.IO.Ports;
+using System.Threading;
 using InterfacesAndClasses2.Connection;
 using InterfacesAndClasses2.Connection.Serial;
 using Xunit;
@@ -63,6 +65,33 @@ namespace InterfacesAndClasses2.Tests
                     Assert.Equal(new byte[] { 4, 5 }, data);
                     connection.CloseConnection();
                     Assert.False(connection.HasConnection());
+                }
+            }
+        }
+
+        [Fact]
+        public void CloseConnection_StopsThePendingRetry()
+        {
+            using (var pair = PtyPair.Create(out var reason))
+            {
+                if (pair == null)
+                {
+                    _output.WriteLine("Skipped: " + reason);
+                    return;
+                }
+                var connection = new SerialPortConnection(pair.PortName);
+                File.Move(pair.PortName, pair.PortName + "X"); // the open fails and a retry waits 10 s
+                connection.OpenConnection();
+                connection.CloseConnection();
+                File.Move(pair.PortName + "X", pair.PortName);
+                Thread.Sleep(11000);
+                try
+                {
+                    Assert.False(connection.HasConnection());
+                }
+                finally
+                {
+                    connection.CloseConnection();
                 }
             }
         }

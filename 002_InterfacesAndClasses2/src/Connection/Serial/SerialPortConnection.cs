@@ -12,6 +12,7 @@ namespace InterfacesAndClasses2.Connection.Serial
     public class SerialPortConnection : IConnection
     {
         private Thread _connectionObserverThread;
+        private Thread _waitAndRetryToOpenConnectionThread;
         private SerialPort _serialPort;
         private string _comPort;
         private bool _ignoreFirstFrameError;
@@ -176,10 +177,10 @@ namespace InterfacesAndClasses2.Connection.Serial
                 return;
             }
             //try to connect again in ten seconds
-            var reconnectThread = new Thread(WaitAndRetryToOpenConnection);
+            _waitAndRetryToOpenConnectionThread = new Thread(WaitAndRetryToOpenConnection);
             // This is a foreground thread, so a pending retry keeps the process alive for up to 10
             // s.
-            reconnectThread.Start();
+            _waitAndRetryToOpenConnectionThread.Start();
         }
 
 
@@ -189,7 +190,8 @@ namespace InterfacesAndClasses2.Connection.Serial
             {
                 Thread.Sleep(10000);
                 // The retry calls OpenConnection, which starts yet another retry thread if it
-                // fails again. Retries continue until the port opens.
+                // fails again. Retries continue until the port opens or CloseConnection aborts the
+                // thread.
                 OpenConnection();
             }
             catch (Exception)
@@ -234,6 +236,12 @@ namespace InterfacesAndClasses2.Connection.Serial
                 _connectionObserverThread.Abort();
             }
             _connectionObserverThread = null;
+            if (_waitAndRetryToOpenConnectionThread != null)
+            {
+                // A pending retry would reopen the port after the deliberate close.
+                _waitAndRetryToOpenConnectionThread.Abort();
+            }
+            _waitAndRetryToOpenConnectionThread = null;
             try
             {
                 SerialPort.Close();
