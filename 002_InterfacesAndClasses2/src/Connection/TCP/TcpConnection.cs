@@ -6,8 +6,8 @@ namespace InterfacesAndClasses2.Connection.TCP
 {
     /// <summary>
     /// Keeps one TCP link to ipAddress:tcpPort, re-opens it when it drops, and raises received
-    /// bytes and state changes as events. The noDelay argument is accepted but never stored or
-    /// applied.
+    /// bytes and state changes as events. With noDelay true, each link it opens sends without the
+    /// Nagle delay.
     /// </summary>
     public class TcpConnection : IConnection
     {
@@ -17,12 +17,14 @@ namespace InterfacesAndClasses2.Connection.TCP
         private readonly string _ipAddress;
         private readonly int _tcpPort;
         private readonly bool _automaticallyReconnect;
+        private readonly bool _noDelay;
 
         public TcpConnection(string ipAddress, int tcpPort, bool automaticallyReconnect = true, bool noDelay = false)
         {
             _ipAddress = ipAddress;
             _tcpPort = tcpPort;
             _automaticallyReconnect = automaticallyReconnect;
+            _noDelay = noDelay;
             _tcpClient = new TcpClient();
         }
 
@@ -112,7 +114,7 @@ namespace InterfacesAndClasses2.Connection.TCP
                 // A new TcpClient is needed because a closed client cannot be reconnected. The
                 // callback and the TcpClient property always read the current field.
                 _tcpClient = null;
-                _tcpClient = new TcpClient();
+                _tcpClient = new TcpClient { NoDelay = _noDelay };
                 _tcpClient.BeginConnect(_ipAddress, _tcpPort, ConnectCallback, null);
             }
             catch (Exception)
