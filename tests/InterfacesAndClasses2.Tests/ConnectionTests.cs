@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using InterfacesAndClasses2.Connection;
 using InterfacesAndClasses2.Connection.TCP;
 using InterfacesAndClasses2.Connection.UDP;
@@ -91,6 +92,30 @@ namespace InterfacesAndClasses2.Tests
         }
 
         [Fact]
+        public void Udp_WithoutLocalAddress_SendsFromThePortOnAnyAddress()
+        {
+            var port = FreeUdpPort();
+            var connection = new UdpConnection("127.0.0.1", port);
+            using (var device = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                // Bound to the address itself, the device gets the unicast before the listener.
+                device.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                device.ReceiveTimeout = 3000;
+                device.Bind(new IPEndPoint(IPAddress.Loopback, port));
+                connection.OpenConnection();
+                try
+                {
+                    connection.SendData(new byte[] { 8, 9 });
+                    Assert.Equal(2, device.Receive(new byte[16]));
+                }
+                finally
+                {
+                    connection.CloseConnection();
+                }
+            }
+        }
+
+        [Fact]
         public void Tcp_ExchangesBytes_AndReconnectsAfterPeerDrops()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -111,6 +136,10 @@ namespace InterfacesAndClasses2.Tests
                     peer.GetStream().Write(new byte[] { 4, 5, 6 }, 0, 3);
                     Assert.True(received.TryTake(out var data, 3000));
                     Assert.Equal(new byte[] { 4, 5, 6 }, data);
+
+                    // Once the peer ends its stream, the connection closes its end too.
+                    peer.Client.Shutdown(SocketShutdown.Send);
+                    Assert.Equal(-1, peer.GetStream().ReadByte());
                 }
 
                 // The observer checks once a second and opens a new link.
@@ -128,6 +157,13 @@ namespace InterfacesAndClasses2.Tests
             }
         }
 
+        [Fact]
+        public void Tcp_OpenConnection_ReturnsWhenTheConnectCannotStart()
+        {
+            var connection = new TcpConnection("127.0.0.1", -1);
+            Assert.True(Task.Run(() => connection.OpenConnection()).Wait(3000));
+        }
+
         private static TcpClient Accept(TcpListener listener)
         {
             var accept = listener.AcceptTcpClientAsync();
@@ -136,7 +172,7 @@ namespace InterfacesAndClasses2.Tests
         }
 
         /// <summary>
-        /// Reads count payload bytes, skipping the zero bytes HasConnection sends as a probe.
+        /// Reads count bytes: the payload alone, as the connection's checks send no data.
         /// </summary>
         private static byte[] ReadPayload(TcpClient peer, int count)
         {
@@ -146,10 +182,7 @@ namespace InterfacesAndClasses2.Tests
             {
                 var value = peer.GetStream().ReadByte();
                 Assert.NotEqual(-1, value);
-                if (value != 0)
-                {
-                    payload.Add((byte)value);
-                }
+                payload.Add((byte)value);
             }
             return payload.ToArray();
         }

@@ -6,8 +6,8 @@ namespace InterfacesAndClasses2.Connection.TCP
 {
     /// <summary>
     /// Keeps one TCP link to ipAddress:tcpPort, re-opens it when it drops, and raises received
-    /// bytes and state changes as events. The noDelay argument is accepted but never stored or
-    /// applied.
+    /// bytes and state changes as events. With noDelay true, each link it opens sends without the
+    /// Nagle delay.
     /// </summary>
     public class TcpConnection : IConnection
     {
@@ -17,12 +17,14 @@ namespace InterfacesAndClasses2.Connection.TCP
         private readonly string _ipAddress;
         private readonly int _tcpPort;
         private readonly bool _automaticallyReconnect;
+        private readonly bool _noDelay;
 
         public TcpConnection(string ipAddress, int tcpPort, bool automaticallyReconnect = true, bool noDelay = false)
         {
             _ipAddress = ipAddress;
             _tcpPort = tcpPort;
             _automaticallyReconnect = automaticallyReconnect;
+            _noDelay = noDelay;
             _tcpClient = new TcpClient();
         }
 
@@ -53,11 +55,10 @@ namespace InterfacesAndClasses2.Connection.TCP
                 }
                 try
                 {
-                    // send a single zero byte to test if client is really alive
+                    // a send of zero bytes tests if client is really alive
                     var zeroByte = new byte[1];
-                    // Sends one real zero byte to the peer on every check. The observer calls this
-                    // about once a second, so the device receives those bytes as data.
-                    TcpClient.Client.Send(zeroByte);
+                    // Its count is 0, so no data reaches the peer however often this is called.
+                    TcpClient.Client.Send(zeroByte, 0, SocketFlags.None);
                 }
                 catch (SocketException)
                 {
@@ -113,7 +114,7 @@ namespace InterfacesAndClasses2.Connection.TCP
                 // A new TcpClient is needed because a closed client cannot be reconnected. The
                 // callback and the TcpClient property always read the current field.
                 _tcpClient = null;
-                _tcpClient = new TcpClient();
+                _tcpClient = new TcpClient { NoDelay = _noDelay };
                 _tcpClient.BeginConnect(_ipAddress, _tcpPort, ConnectCallback, null);
             }
             catch (Exception)
@@ -122,9 +123,9 @@ namespace InterfacesAndClasses2.Connection.TCP
                 {
                     ConnectionStateChanged.Invoke(this, new ConnectionStateEventArgs(false, "[ERR] TCP connection NOT ready...", false));
                 }
-                // Sleeps 10 s on the calling thread and then retries with force. Repeated failures
-                // therefore keep recursing on that thread.
-                ForceReconnectAfter10Seconds();
+                // Retries with force after 10 s on a background thread of its own, so the caller
+                // returns and repeated failures do not recurse on its thread.
+                new Thread(ForceReconnectAfter10Seconds) { IsBackground = true }.Start();
             }
         }
 
@@ -212,8 +213,8 @@ namespace InterfacesAndClasses2.Connection.TCP
                     return;
                 }
                 var readbytes = result.AsyncState as byte[];
-                // EndRead returns 0 when the peer closes. Nothing is raised then, but another read
-                // is still queued.
+                // EndRead returns 0 when the peer closes. Nothing is raised then, and this end is
+                // closed too instead of queuing another read, so the observer sees the lost link.
                 var length = ns.EndRead(result);
                 // Copies only the bytes read. For example, 12 bytes into an 8192-byte buffer gives
                 // a 12-byte array, so handlers never share the reused buffer.
@@ -223,6 +224,11 @@ namespace InterfacesAndClasses2.Connection.TCP
                 if (length > 0 && DataReceived != null)
                 {
                     DataReceived.Invoke(this, new DataReceivedEventArgs(bytes));
+                }
+                if (length == 0)
+                {
+                    _tcpClient.Close();
+                    return;
                 }
                 // Queuing the next read after the handler runs keeps data in order, but a slow
                 // handler delays further reads.
