@@ -18,12 +18,13 @@ namespace NetFwTypeLib
     }
 
     /// <summary>
-    /// Only the members this program uses are declared. COM dispatch relies on the DispId and Guid
-    /// values, so these must not change.
+    /// Only the members this program uses are declared, so calls go through IDispatch: COM
+    /// dispatch relies on the DispId and Guid values, so these must not change.
     /// </summary>
     [Guid("98325047-C671-4174-8D81-DEFCD3F03186")]
     [TypeIdentifier]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface INetFwPolicy2
     {
         [DispId(7)]
@@ -32,11 +33,12 @@ namespace NetFwTypeLib
 
     /// <summary>
     /// INetFwRule is referenced here but declared elsewhere; each property keeps the DispId of the
-    /// matching firewall API member.
+    /// matching firewall API member, and calls go through IDispatch by it.
     /// </summary>
     [ComImport]
     [Guid("9C27C8DA-189B-4DDE-89F7-8B39A316782C")]
     [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface INetFwRule2 : INetFwRule
     {
         [DispId(1)]
@@ -65,10 +67,12 @@ namespace NetFwTypeLib
     }
 
     /// <summary>
-    /// Enumeration comes from IEnumerable; Item looks up a rule by its name.
+    /// Enumeration comes from IEnumerable; Item looks up a rule by its name. Calls go through
+    /// IDispatch by DispId.
     /// </summary>
     [TypeIdentifier]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
     public interface INetFwRules : IEnumerable
     {

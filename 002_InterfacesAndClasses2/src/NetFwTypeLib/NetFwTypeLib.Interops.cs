@@ -5,16 +5,15 @@ namespace NetFwTypeLib
 {
     /// <summary>
     /// This is a type-embedded COM interface for the Windows Firewall policy. Only Rules is
-    /// declared, and the Guid must match the COM interface. Calls go through the vtable, so a
-    /// placeholder holds the 11 slots of the members before Rules.
+    /// declared, and the Guid must match the COM interface. As only Rules is declared, calls go
+    /// through IDispatch by DispId and not by vtable position.
     /// </summary>
     [ComImport]
     [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("98325047-C671-4174-8D81-DEFCD3F03186")]
     public interface INetFwPolicy2
     {
-        void _VtblGap1_11();
-
         /// <summary>
         /// DispId 7 must match the COM dispatch ID for the Rules collection.
         /// </summary>
@@ -31,13 +30,12 @@ namespace NetFwTypeLib
 
 
     /// <summary>
-    /// Calls go through the vtable, so the members keep the firewall API's order, and each
-    /// placeholder holds the get and set slots of the members not declared here (ServiceName;
-    /// RemotePorts and LocalAddresses; IcmpTypesAndCodes; Interfaces; Grouping; EdgeTraversal).
-    /// A wrong DispId reaches a different rule field.
+    /// Each property is bound by its DispId (calls go through IDispatch), not its position, so the
+    /// gaps in the numbering are expected. A wrong DispId reaches a different rule field.
     /// </summary>
     [ComImport]
     [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("9C27C8DA-189B-4DDE-89F7-8B39A316782C")]
     public interface INetFwRule2 : INetFwRule
     {
@@ -80,8 +78,6 @@ namespace NetFwTypeLib
             set;
         }
 
-        void _VtblGap1_2();
-
         /// <summary>
         /// This is the protocol number as used by the firewall API. For example, TCP is 6 and UDP
         /// is 17.
@@ -114,8 +110,6 @@ namespace NetFwTypeLib
             set;
         }
 
-        void _VtblGap2_4();
-
         [DispId(9)]
         string RemoteAddresses
         {
@@ -129,8 +123,6 @@ namespace NetFwTypeLib
             set;
         }
 
-        void _VtblGap3_2();
-
         [DispId(11)]
         NET_FW_RULE_DIRECTION_ Direction
         {
@@ -142,8 +134,6 @@ namespace NetFwTypeLib
             [param: In]
             set;
         }
-
-        void _VtblGap4_2();
 
         [DispId(13)]
         string InterfaceTypes
@@ -170,8 +160,6 @@ namespace NetFwTypeLib
             set;
         }
 
-        void _VtblGap5_2();
-
         /// <summary>
         /// This is a bit mask of firewall profiles, so values can be combined.
         /// </summary>
@@ -186,8 +174,6 @@ namespace NetFwTypeLib
             [param: In]
             set;
         }
-
-        void _VtblGap6_2();
 
         [DispId(18)]
         NET_FW_ACTION_ Action
