@@ -69,8 +69,10 @@ namespace InterfacesAndClasses2.Tests
             }
         }
 
-        [Fact]
-        public void CloseConnection_StopsThePendingRetry()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CloseConnection_StopsThePendingRetry(bool programsConnection)
         {
             using (var pair = PtyPair.Create(out var reason))
             {
@@ -79,9 +81,12 @@ namespace InterfacesAndClasses2.Tests
                     _output.WriteLine("Skipped: " + reason);
                     return;
                 }
-                var connection = new SerialPortConnection(pair.PortName);
+                dynamic connection = programsConnection
+                    ? (object)new CelloSimulator.Serial.SerialPortConnection(pair.PortName)
+                    : new SerialPortConnection(pair.PortName);
                 File.Move(pair.PortName, pair.PortName + "X"); // the open fails and a retry waits 10 s
                 connection.OpenConnection();
+                connection.OpenConnection(); // while that retry waits: one retry is left
                 connection.CloseConnection();
                 File.Move(pair.PortName + "X", pair.PortName);
                 Thread.Sleep(11000);

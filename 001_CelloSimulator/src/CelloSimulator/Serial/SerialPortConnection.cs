@@ -257,6 +257,10 @@ namespace CelloSimulator.Serial
             }
             else
             {
+                // A retry still waiting from an earlier call is stopped, so the field holds the only
+                // one and CloseConnection can abort it.
+                if (_waitAndRetryToOpenConnectionThread != null && _waitAndRetryToOpenConnectionThread != Thread.CurrentThread)
+                    _waitAndRetryToOpenConnectionThread.Abort();
                 _waitAndRetryToOpenConnectionThread = new Thread(WaitAndRetryToOpenConnection);
                 _waitAndRetryToOpenConnectionThread.IsBackground = true;
                 _waitAndRetryToOpenConnectionThread.Start();

@@ -176,7 +176,10 @@ namespace InterfacesAndClasses2.Connection.Serial
                 _connectionObserverThread.Start();
                 return;
             }
-            //try to connect again in ten seconds
+            //try to connect again in ten seconds; a retry still waiting from an earlier call is stopped,
+            //so the field holds the only one and CloseConnection can abort it
+            if (_waitAndRetryToOpenConnectionThread != null && _waitAndRetryToOpenConnectionThread != Thread.CurrentThread)
+                _waitAndRetryToOpenConnectionThread.Abort();
             _waitAndRetryToOpenConnectionThread = new Thread(WaitAndRetryToOpenConnection);
             // This is a foreground thread, so a pending retry keeps the process alive for up to 10
             // s.
