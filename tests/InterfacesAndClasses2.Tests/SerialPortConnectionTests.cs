@@ -27,8 +27,12 @@ namespace InterfacesAndClasses2.Tests
         }
 
         /// <summary>
-        /// The library's connection and the program's own copy (CelloSimulator.Serial).
+        /// The library's connection or the program's own copy (CelloSimulator.Serial).
         /// </summary>
+        private static dynamic Connection(bool programsConnection, string portName) => programsConnection
+            ? (object)new CelloSimulator.Serial.SerialPortConnection(portName)
+            : new SerialPortConnection(portName, 115200);
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -41,9 +45,7 @@ namespace InterfacesAndClasses2.Tests
                     _output.WriteLine("Skipped: " + reason);
                     return;
                 }
-                dynamic connection = programsConnection
-                    ? (object)new CelloSimulator.Serial.SerialPortConnection(pair.PortName)
-                    : new SerialPortConnection(pair.PortName, 115200);
+                var connection = Connection(programsConnection, pair.PortName);
                 var received = new BlockingCollection<byte[]>();
                 connection.DataReceived += new EventHandler<DataReceivedEventArgs>((s, e) => received.Add(e.Data));
                 using (var peer = new SerialPort(pair.PeerName, 115200) { ReadTimeout = 3000 })
@@ -81,9 +83,7 @@ namespace InterfacesAndClasses2.Tests
                     _output.WriteLine("Skipped: " + reason);
                     return;
                 }
-                dynamic connection = programsConnection
-                    ? (object)new CelloSimulator.Serial.SerialPortConnection(pair.PortName)
-                    : new SerialPortConnection(pair.PortName);
+                var connection = Connection(programsConnection, pair.PortName);
                 File.Move(pair.PortName, pair.PortName + "X"); // the open fails and a retry waits 10 s
                 connection.OpenConnection();
                 connection.OpenConnection(); // while that retry waits: one retry is left
