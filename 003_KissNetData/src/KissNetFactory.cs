@@ -232,24 +232,22 @@ namespace KissNetData {
     /// this order. A missing file gives an empty list, not an exception. An empty existing file
     /// gives only Start and End.
     /// </summary>
-    public static List<KissNetData.Data.KissNetDataTelegram> CreateDataTelegramsByFile(string addressFrom, string addressTo, string filePath) {
-      var result = new List<Data.KissNetDataTelegram>();
+    public static List<KissNetDataTelegram> CreateDataTelegramsByFile(string addressFrom, string addressTo, string filePath) {
+      var result = new List<KissNetDataTelegram>();
       if (!File.Exists(filePath)) {
         return result;
       }
       
-      var format = "FIRMWARE";
       var fileName = Path.GetFileName(filePath);
       // The size sent in the Start telegram is the raw byte count of the file, not the length
       // after BASE64 encoding.
       var fileSize = new FileInfo(filePath).Length;
-      var encoding = "BASE64";
       // The hash and size are taken before the packets are read, so a file that changes while it
       // is split can disagree with its own Start telegram.
       var md5 = ComputeMd5Hash(filePath);
 
       //Start Telegram S
-      result.Add(new KissNetDataStart(addressFrom, addressTo, fileName, format, fileSize, encoding, md5));
+      result.Add(new KissNetDataStart(addressFrom, addressTo, fileName, KissNetDataStart.TypeFirmware, fileSize, KissNetDataStart.DefaultEncoding, md5));
 
       using (Stream source = File.OpenRead(filePath)) {
         byte[] buffer = new byte[DefaultDataAddedToDataTelegramInBytes];

@@ -58,9 +58,7 @@ namespace KissNetData.Data
 
         public override void PrepareDataBody()
         {
-            // The filename key is written here as a literal "F" and must stay equal to
-            // PrefixFilename.
-            DataBody = "|" + DataCode + "|F=" + Filename + DataData;
+            DataBody = "|" + DataCode + "|" + PrefixFilename + "=" + Filename + DataData;
         }
     }
 }
