@@ -35,7 +35,6 @@ namespace KissNetData.Command
             : base(addressFrom, addressTo)
         {
             CommandCode = Prefix;
-            IsMaster = isMaster;
             Ip = ip;
             Desc = desc;
             IsMaster = isMaster;

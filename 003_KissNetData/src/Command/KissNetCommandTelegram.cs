@@ -87,13 +87,10 @@ namespace KissNetData.Command
         /// </summary>
         public override void PrepareDataBody()
         {
-            DataBody = "|" + CommandCode;
             if (Channel > 0)
             {
                 CommandData = "|" + PrefixChannel + "=" + Channel + CommandData; 
             }
-            DataBody += CommandData;
-
             DataBody = "|" + CommandCode + CommandData;
         }
 

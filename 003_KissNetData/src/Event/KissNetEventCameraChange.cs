@@ -47,8 +47,7 @@ namespace KissNetData.Event
             try
             {
                 // A missing ST key throws and fails construction.
-                string state = GetEventData(PrefixState);
-                _state = state;
+                _state = GetEventData(PrefixState);
             }
             catch (Exception ex)
             {

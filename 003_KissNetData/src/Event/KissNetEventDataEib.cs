@@ -29,7 +29,7 @@ namespace KissNetData.Event
         /// <summary>
         /// Prefix for the data
         /// </summary>
-        protected new const string PrefixEibData = "D";
+        protected const string PrefixEibData = "D";
 
         private string _eibAddressFrom;
         private string _eibAddressTo;
