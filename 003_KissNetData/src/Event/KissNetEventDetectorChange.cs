@@ -46,10 +46,10 @@ namespace KissNetData.Event
         {
             try
             {
-                string m = GetEventData(PrefixState);
+                string state = GetEventData(PrefixState);
                 // Only the exact text "1" gives true; "true", "01" or whitespace give false
                 // without an error.
-                _state = m == "1";
+                _state = state == "1";
             }
             catch (Exception ex)
             {

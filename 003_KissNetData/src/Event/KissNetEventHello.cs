@@ -35,9 +35,9 @@ namespace KissNetData.Event
                 if (HasEventData(PrefixDesc)) Desc = GetEventData(PrefixDesc);
                 if (HasEventData(PrefixMaster))
                 {
-                    string m = GetEventData(PrefixMaster);
+                    string masterFlag = GetEventData(PrefixMaster);
                     // Only "1" sets the master flag; any other value clears it.
-                    IsMaster = (m == "1");
+                    IsMaster = (masterFlag == "1");
                 }
             }
             catch (Exception e)

@@ -71,8 +71,8 @@ namespace KissNetData.Event
             {
                 // A missing ST key throws and fails the whole construction. Conversion of the
                 // state text is left to Enums.MediaStateFromString.
-                string m = GetEventData(PrefixState);
-                _state = Enums.MediaStateFromString(m);
+                string state = GetEventData(PrefixState);
+                _state = Enums.MediaStateFromString(state);
 
                 // HasEventData guards each optional field, so absent parameters stay null instead
                 // of throwing.
