@@ -113,7 +113,6 @@ namespace InterfacesAndClasses2.Connection.TCP
                 }
                 // A new TcpClient is needed because a closed client cannot be reconnected. The
                 // callback and the TcpClient property always read the current field.
-                _tcpClient = null;
                 _tcpClient = new TcpClient { NoDelay = _noDelay };
                 _tcpClient.BeginConnect(_ipAddress, _tcpPort, ConnectCallback, null);
             }

@@ -270,13 +270,10 @@ namespace InterfacesAndClasses2.Connection.UDP
                     {
                        var remote = new IPEndPoint(IPAddress.Parse(_ipAddress), _udpPort);
 
-
-                       IPEndPoint endPoint;
-                      
                        // Both ends use _udpPort; with port 5000 the packet goes from local:5000 to
                        // remote:5000. Without a valid local address it leaves the socket bound to
                        // any address on that port.
-                       endPoint = new IPEndPoint(_localIpAddress.IpV4IsValid() ? IPAddress.Parse(_localIpAddress) : IPAddress.Any, _udpPort);
+                       var endPoint = new IPEndPoint(_localIpAddress.IpV4IsValid() ? IPAddress.Parse(_localIpAddress) : IPAddress.Any, _udpPort);
 
                         _udpServer.SendPacket(endPoint, bytes, 0, bytes.Length, remote);
                     }
