@@ -543,7 +543,7 @@ namespace CelloSimulator
             Cello.ReceiveCount = 0;
             Cello.MinLatency = double.MinValue;
             Cello.MaxLatency = double.MinValue;
-            Cello.AvgLatency = (int)0;
+            Cello.AvgLatency = 0;
             _mainForm.TestStartDateTime = DateTime.MinValue;
         }
 

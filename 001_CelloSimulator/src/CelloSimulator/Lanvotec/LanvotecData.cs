@@ -44,31 +44,31 @@ namespace CelloSimulator.Lanvotec
         {
             get
             {
-                if((object)this is LanvotecDataRegisterDevice)
+                if(this is LanvotecDataRegisterDevice)
                 {
                     return Commands.RegisterDevice.ToString().ToLower();
                 }
-                else if((object)this is LanvotecDataHello)
+                else if(this is LanvotecDataHello)
                 {
                     return Commands.Hello.ToString().ToLower();
                 }
-                else if((object)this is LanvotecDataPairDevice)
+                else if(this is LanvotecDataPairDevice)
                 {
                     return Commands.PairDevice.ToString().ToLower();
                 }
-                else if ((object)this is LanvotecDataUnpairDevice)
+                else if (this is LanvotecDataUnpairDevice)
                 {
                     return Commands.UnPairDevice.ToString().ToLower();
                 }
-                else if ((object)this is LanvotecDataRenewAccessKey)
+                else if (this is LanvotecDataRenewAccessKey)
                 {
                     return Commands.RenewAccessKey.ToString().ToLower();
                 }
-                else if ((object)this is LanvotecDataAccessKeyConfirm)
+                else if (this is LanvotecDataAccessKeyConfirm)
                 {
                     return Commands.AccessKeyConfirm.ToString().ToLower();
                 }
-                else if ((object)this is LanvotecDataCheckAccessKey)
+                else if (this is LanvotecDataCheckAccessKey)
                 {
                     return Commands.CheckAccessKey.ToString().ToLower();
                 }

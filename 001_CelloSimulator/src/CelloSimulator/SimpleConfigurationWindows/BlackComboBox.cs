@@ -9,7 +9,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
     class BlackComboBox : ComboBox
     {
         /// <summary>
-        /// Windows paint message, the same value tested in WndProc.
+        /// Windows paint message, tested in WndProc.
         /// </summary>
         private const int WM_PAINT = 0Xf;
 
@@ -50,7 +50,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
             // The border is drawn after the default painting so that the default paint does not
             // cover it.
             base.WndProc(ref m);
-            if (m.Msg == 0Xf)
+            if (m.Msg == WM_PAINT)
             {
                 using (Graphics g = Graphics.FromHwnd(this.Handle))
                 {
@@ -88,7 +88,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
                     this.Items[e.Index].ToString(),
                     this.Font,
                     brush,
-                    new RectangleF(e.Bounds.X + 3, e.Bounds.Y + CustomTextYOffset, e.Bounds.Width, (float)e.Bounds.Height),
+                    new RectangleF(e.Bounds.X + 3, e.Bounds.Y + CustomTextYOffset, e.Bounds.Width, e.Bounds.Height),
                     stringFormat);
             }
         }
