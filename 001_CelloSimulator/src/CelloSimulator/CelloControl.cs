@@ -27,7 +27,7 @@ namespace CelloSimulator
         /// <summary>
         /// Static, so one lock is shared by every CelloControl instance.
         /// </summary>
-        private static object o = new object();
+        private static object _sendReceiveLock = new object();
         private bool _isUpdating = false;
         private System.Timers.Timer _firmwareUpdateTimer;
         private bool _updateOngoing = false;
@@ -299,7 +299,7 @@ namespace CelloSimulator
 
                 // Shares the static lock with DataReceived, so reply matching never sees
                 // SendReceiveList half replaced.
-                lock (o)
+                lock (_sendReceiveLock)
                 {
                     if (Cello.SendCount > 0)
                     {
@@ -445,7 +445,7 @@ namespace CelloSimulator
                 switch (telegram)
                 {
                     case KissNetAnswerOk answerOk:
-                        lock (o)
+                        lock (_sendReceiveLock)
                         {
 
                             var elem = Cello.SendReceiveList.FirstOrDefault(sendReceive => sendReceive.PackageNumber == answerOk.AnswerTelegramNumber);
@@ -507,7 +507,7 @@ namespace CelloSimulator
             }
         }
 
-        private void StartStressTestThread(object o)
+        private void StartStressTestThread(object state)
         {
             // The timer fires on a thread-pool thread, so the button is coloured on the UI thread.
             BeginInvoke((Action)(() => Button_StressTest.BackColor = System.Drawing.Color.Green));
@@ -609,17 +609,16 @@ namespace CelloSimulator
 
             if (_isUpdating)
             {
-                _firmwareTelegrams = new ConcurrentQueue<KissNetDataTelegram>();
-                KissNetDataTelegram buffer = null;
-                foreach (var dTel in KissNetFactory.CreateDataTelegramsByFile("000000000000", Cello.Mac, CelloConfigurator.GetCurrentFirmwarePath()))
+                KissNetDataTelegram firstTelegram = null;
+                foreach (var dTel in KissNetFactory.CreateDataTelegramsByFile(_mainForm.GetCelloDeviceId(), Cello.Mac, CelloConfigurator.GetCurrentFirmwarePath()))
                 {
-                    if (buffer == null)
-                        buffer = dTel;
+                    if (firstTelegram == null)
+                        firstTelegram = dTel;
                     _firmwareTelegrams.Enqueue(dTel);
                 }
                 // Only the first packet goes out now. The rest are sent from the timer once each
                 // predecessor is acknowledged.
-                _mainForm.SendToUdp(buffer, Cello);
+                _mainForm.SendToUdp(firstTelegram, Cello);
 
 
                 _firmwareUpdateTimer = new System.Timers.Timer();
