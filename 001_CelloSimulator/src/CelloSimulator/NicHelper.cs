@@ -73,10 +73,6 @@ namespace CelloSimulator
 
             try
             {
-                var ni = NetworkInterface.GetAllNetworkInterfaces();
-                var query =
-                    new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_NetworkAdapter WHERE AdapterType = 'Ethernet 802.3'");
-
                 var moc = new ManagementClass("Win32_NetworkAdapterConfiguration").GetInstances();
 
                 // Each Win32_NetworkAdapterConfiguration instance becomes one LightNic, including

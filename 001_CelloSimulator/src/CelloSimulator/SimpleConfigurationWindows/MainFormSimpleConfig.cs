@@ -71,7 +71,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
 		/// Ctrl+Shift+D or three taps on labelTouchDebugMode.
 		/// </summary>
 		public bool DoDebug;
-		private HouseBaseData.Log.LogWriter _logger = null;
+		private LogWriter _logger = null;
 
 		/// <summary>
 		/// Touch Mode Counter
@@ -296,7 +296,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
 		{
 			// With both parts selected, the WLAN/cloud page comes first and the config page
 			// follows. Otherwise Next sends directly.
-			if (_sendData.HasFlag(SendData.LocalSettings) == true)
+			if (_sendData.HasFlag(SendData.LocalSettings))
 			{
 				this._actualPage = _quicklyConfig ? ActualPage.ConfigQuicklyPage : ActualPage.ConfigPage;
 			}
@@ -500,8 +500,8 @@ namespace CelloSimulator.SimpleConfigurationWindows
         /// <param name="state"></param>
         private void WorkTimerCallback(object state)
         {
-	        var st = new Stopwatch();
-	        st.Start();
+	        var stopwatch = new Stopwatch();
+	        stopwatch.Start();
             try
             {
                 this.BackgroundWorker();
@@ -519,7 +519,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
                 if (this.IsDisposed)
                     this._workTimer.Dispose();
                 else
-                    this._workTimer.Change(Math.Max(0, _workTimerIntervalInMs - st.ElapsedMilliseconds), -1);
+                    this._workTimer.Change(Math.Max(0, _workTimerIntervalInMs - stopwatch.ElapsedMilliseconds), -1);
             }
         }
 
@@ -690,7 +690,7 @@ namespace CelloSimulator.SimpleConfigurationWindows
 			{
 				// The separators are made the platform's, so the folder and the file in it resolve alike
 				// where backslashes are no separators (Mono).
-				this._logger = new HouseBaseData.Log.LogWriter(this._logPath.Replace('\\', Path.DirectorySeparatorChar), this._logName, true);
+				this._logger = new LogWriter(this._logPath.Replace('\\', Path.DirectorySeparatorChar), this._logName, true);
 				this._logger.MaxLogAgeInS = 10;
 			}
 
