@@ -73,7 +73,6 @@ namespace CelloSimulator
             // device becomes connected, and the start page opens only if that fetch returns true.
             if (CelloConfig.IsConnected != _isConnectedFlag)
             {
-                // ReSharper disable once InconsistentNaming
                 _isConnectedFlag = CelloConfig.IsConnected;
                 if (CelloConfig.IsConnected && MainForm.CelloConfigurator.GetInfoFromCello(CelloConfig, false))
                 {
@@ -259,13 +258,11 @@ namespace CelloSimulator
             // edited combo box sets the value that every control's Configure button checks and
             // sends.
             MainForm.CelloConfigurator.CloudDescription = comboBoxCloudDescription.Text;
-            // ReSharper disable once InconsistentNaming
             comboBoxCloudDescription.BackColor = DefaultBackColor;
         }
 
         private void AddComboBoxCloudDescriptionItems()
         {
-            // ReSharper disable once InconsistentNaming
             comboBoxCloudDescription.Items.Add("Wohnen");
             comboBoxCloudDescription.Items.Add("Essen");
             comboBoxCloudDescription.Items.Add("Eingang");
