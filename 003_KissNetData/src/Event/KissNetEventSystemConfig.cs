@@ -73,19 +73,18 @@ namespace KissNetData.Event
         private string _value;
 
         /// <summary>
-        /// No channel argument: system settings apply to the whole device. The parameter named type
-        /// becomes Config.
+        /// No channel argument: system settings apply to the whole device.
         /// </summary>
         public KissNetEventSystemConfig(
             string addressFrom, string addressTo,
-            string type,
+            string config,
             string value)
             : base(addressFrom, addressTo)
         {
             // This path must set EventCode because it does not parse data.
             EventCode = Prefix;
 
-            Config = type;
+            Config = config;
             Value = value;
         }
 
