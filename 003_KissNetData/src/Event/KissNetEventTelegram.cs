@@ -116,17 +116,17 @@ namespace KissNetData.Event
             // throws.
             if (string.IsNullOrWhiteSpace(_eventData)) return;
 
-            string[] arr = _eventData.Split(new[] { '|' });
-            foreach (string a in arr)
+            string[] pairs = _eventData.Split(new[] { '|' });
+            foreach (string pair in pairs)
             {
-                if (string.IsNullOrWhiteSpace(a)) continue;
-                int idx = a.IndexOf("=", StringComparison.Ordinal);
+                if (string.IsNullOrWhiteSpace(pair)) continue;
+                int idx = pair.IndexOf("=", StringComparison.Ordinal);
                 // Fragments with no "=" or an empty key are skipped; a repeated key keeps the last
                 // value.
                 if (idx <= 0) continue;
 
-                string parName  = a.Substring(0, idx).Trim();
-                string parValue = a.Substring(idx + 1).Trim();
+                string parName  = pair.Substring(0, idx).Trim();
+                string parValue = pair.Substring(idx + 1).Trim();
                 _eventDataDict[parName] = parValue;
             }
         }
