@@ -73,17 +73,17 @@ namespace CelloSimulator
 
             try
             {
-                var moc = new ManagementClass("Win32_NetworkAdapterConfiguration").GetInstances();
+                var adapterConfigs = new ManagementClass("Win32_NetworkAdapterConfiguration").GetInstances();
 
                 // Each Win32_NetworkAdapterConfiguration instance becomes one LightNic, including
                 // adapters that are not IP-enabled.
-                foreach (ManagementObject x in moc)
+                foreach (ManagementObject adapterConfig in adapterConfigs)
                 {
                     var nic = new LightNic();
 
-                    nic.IsActive = (bool)x["IPEnabled"];
-                    nic.Description = (string)x["Description"];
-                    var ips = (string[])x["IPAddress"];
+                    nic.IsActive = (bool)adapterConfig["IPEnabled"];
+                    nic.Description = (string)adapterConfig["Description"];
+                    var ips = (string[])adapterConfig["IPAddress"];
                     if (ips != null && ips.Length > 0)
                     {
                         
@@ -103,23 +103,23 @@ namespace CelloSimulator
                     }
 
                     // Only the first subnet and the first gateway are kept.
-                    var subnetAddr = (string[])x["IPSubnet"];
+                    var subnetAddr = (string[])adapterConfig["IPSubnet"];
                     if (subnetAddr != null && subnetAddr.Length > 0)
                         nic.IpV4Netmask = IPAddress.Parse(subnetAddr[0]);
 
 
-                    var gateways = (string[])x["DefaultIPGateway"];
+                    var gateways = (string[])adapterConfig["DefaultIPGateway"];
                     if (gateways != null && gateways.Length > 0)
                         nic.IpV4GatewayAddress = IPAddress.Parse(gateways[0]);
 
-                    var dns = (string[])x["DNSServerSearchOrder"];
+                    var dns = (string[])adapterConfig["DNSServerSearchOrder"];
 
                     if (dns != null && dns.Length > 0)
                         nic.Dns1 = dns[0];
                     if (dns != null && dns.Length > 1)
                         nic.Dns2 = dns[1];
                     // mac address is needed because of Wake Up Lan Function
-                    var macAddr = (string)x["MacAddress"];
+                    var macAddr = (string)adapterConfig["MacAddress"];
                     // WMI reports the MAC with colons. PhysicalAddress.Parse on .NET Framework
                     // does not accept colons, so they are stripped first.
                     if (macAddr != null)
