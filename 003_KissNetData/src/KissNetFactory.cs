@@ -260,8 +260,7 @@ namespace KissNetData {
           // Exactly right length
           byte[] tempBuffer = new byte[bytesRead];
           Array.Copy(buffer, tempBuffer, bytesRead);
-          var dtPacket = new KissNetDataPacket(addressFrom, addressTo, fileName, offset, tempBuffer);
-          result.Add(dtPacket);
+          result.Add(new KissNetDataPacket(addressFrom, addressTo, fileName, offset, tempBuffer));
           // The offset advances by the bytes actually read, not by the buffer size, so offsets
           // stay contiguous even after a short read.
           offset += bytesRead;

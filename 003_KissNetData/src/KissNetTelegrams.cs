@@ -148,8 +148,7 @@ namespace KissNetData
                 {
                     try
                     {
-                        KissNetTelegram tg = KissNetFactory.CreateTelegram(telegram);
-                        _list.Add(tg);
+                        _list.Add(KissNetFactory.CreateTelegram(telegram));
                     }
                     catch (KissNetException knex)
                     {
